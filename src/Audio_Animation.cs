@@ -1,0 +1,6 @@
+using UnityEngine;
+
+public class Audio_Animation : MonoBehaviour
+{
+    public AudioSource gameSound;
+}

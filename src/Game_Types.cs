@@ -1,0 +1,4 @@
+public enum Game_Types
+{
+    Outright
+}
