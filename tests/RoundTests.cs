@@ -58,6 +58,17 @@ public class RoundTests : Play
     }
 
     [Fact]
+    public void AFailedRequestShowsItsError()
+    {
+        scene.server.Dispose();
+        Run("OnCoinClick 10", "OnSingleClick 3", "Bet_BTN");
+
+        Assert.NotEqual("", game.notification_txt.text);
+        Assert.Null(GameData.instance.placeBet);
+        Assert.Equal("990", game.balance_txt.text);
+    }
+
+    [Fact]
     public void RepeatPlacesTheLastBetAgainOnlyWhenItFits()
     {
         BetAllSingles();
