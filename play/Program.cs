@@ -11,6 +11,14 @@ Console.WriteLine(scene.Screen());
 for (string line; SceneManager.loadedScene != "LY" && (line = Console.ReadLine()) != null;)
 {
     Console.WriteLine("> " + line);
-    scene.Command(line);
+    try
+    {
+        scene.Command(line);
+    }
+    catch (Exception e) when (e is ArgumentException || e is FormatException || e is IndexOutOfRangeException)
+    {
+        Console.WriteLine(e.Message);
+        continue;
+    }
     Console.WriteLine(scene.Screen());
 }
