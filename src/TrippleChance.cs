@@ -1410,6 +1410,7 @@ public class TrippleChance : GamePlayManager
         tripple_SO.balance = current_balance;
         temp_balance = current_balance;
         OnUIPlayWin();
+        DisplayBalance(balance_txt, temp_balance);
 
         yield return new WaitForSeconds(2);
 
@@ -1729,12 +1730,12 @@ public class TrippleChance : GamePlayManager
         string bet_Num = GameData.instance.placeBet.tripple_totalbet;
 
         string ticket = head + "\n" +
-            agent + ": " + agent_n + "\n" +
-            game + ": " + game_n + "\n" +
+            agent + agent_n + "\n" +
+            game + game_n + "\n" +
             drawTime + "\n" + dT_Num + "\n" +
-            tkt_ID + ": " + tkt_Num + "\n" +
+            tkt_ID + tkt_Num + "\n" +
             tkt_time + "\n" + tkt_t_Num + "\n" +
-            bet + ": " + bet_Num;
+            bet + bet_Num;
 
         return ticket;
     }

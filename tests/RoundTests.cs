@@ -15,7 +15,7 @@ public class RoundTests : Play
         Assert.Equal("900", game.balance_txt.text);
         Assert.Equal("", game.play.text);
         string ticket = File.ReadAllText(Path.Combine(tickets, bet.unique_id + ".txt"));
-        foreach (string line in new[] { "Agent : : alice", "Game ID : : 3", bet.tripple_drawtime, "Ticket ID : : " + bet.unique_id, "Total Point : : 100" })
+        foreach (string line in new[] { "Agent : alice", "Game ID : 3", bet.tripple_drawtime, "Ticket ID : " + bet.unique_id, "Total Point : 100" })
         {
             Assert.Contains(line, ticket);
         }
