@@ -192,7 +192,7 @@ public class TrippleChance : GamePlayManager
         win_highlight.SetActive(true);
 
         bonus_anim.SetActive(false);
-        wheel_center.transform.GetChild(0).gameObject.GetComponent<TextMeshProUGUI>().text = GameData.instance.startGame.tripple_doublebonus[0].ToString() + "X".ToString();
+        wheel_center.transform.GetChild(0).gameObject.GetComponent<TextMeshProUGUI>().text = GameData.instance.startGame.tripple_doublebonus[0].ToString() + "X";
         wheel_center.SetActive(true);
 
         // The round lasts 120 seconds, so the remaining time is 120 minus the elapsed time from
@@ -1030,7 +1030,7 @@ public class TrippleChance : GamePlayManager
         }
         else
         {
-            play.text = "".ToString();
+            play.text = "";
         }
     }
 
@@ -1371,7 +1371,7 @@ public class TrippleChance : GamePlayManager
 
         // This uses the bonus from the draw data; Start reads the first element of a list from the
         // start data instead.
-        wheel_center.transform.GetChild(0).gameObject.GetComponent<TextMeshProUGUI>().text = GameData.instance.drawGame.tripple_doublebonus.ToString() + "X".ToString();
+        wheel_center.transform.GetChild(0).gameObject.GetComponent<TextMeshProUGUI>().text = GameData.instance.drawGame.tripple_doublebonus.ToString() + "X";
 
         wheel_center.SetActive(true);
 
@@ -1662,7 +1662,7 @@ public class TrippleChance : GamePlayManager
 
     public void ViewReport()
     {
-        SalesReport(tripple_SO); ;
+        SalesReport(tripple_SO);
     }
 
     public void Refresh()
@@ -1686,7 +1686,7 @@ public class TrippleChance : GamePlayManager
 
     public void ManualClaim()
     {
-        selectedTicket = manual_claim.text.ToString();
+        selectedTicket = manual_claim.text;
         Claim_Info(tripple_SO);
     }
 
