@@ -410,9 +410,7 @@ public class TrippleChance : GamePlayManager
         // Check if balance and bet reach equal
         if (selected_coin <= temp_balance)
         {
-            int option = current_tpanel;
-
-            switch (option)
+            switch (current_tpanel)
             {
                 case 0:
                     bet_0[button] += selected_coin;
@@ -505,9 +503,7 @@ public class TrippleChance : GamePlayManager
         // BET REMOVAL FOR TRIPLE
         else if (tripleslot == 3)
         {
-            int option = current_tpanel;
-
-            switch (option)
+            switch (current_tpanel)
             {
                 case 0:
                     if (triple0_bet_list[slotnum].slot_bet.Count > 0)
@@ -844,9 +840,7 @@ public class TrippleChance : GamePlayManager
     {
         if (selected_coin * 10 <= temp_balance)
         {
-            int option = current_tpanel;
-
-            switch (option)
+            switch (current_tpanel)
             {
                 case 0:
                     for (int i = rownumber; i < rownumber + 10; i++)
@@ -923,9 +917,7 @@ public class TrippleChance : GamePlayManager
         int count = 0;
         if (selected_coin * 10 <= temp_balance)
         {
-            int option = current_tpanel;
-
-            switch (option)
+            switch (current_tpanel)
             {
                 case 0:
                     while (count < 10)
