@@ -699,7 +699,7 @@ public class TrippleChance : GamePlayManager
     {
         int size = 100;
         List<int> slot = new List<int>();
-        for (int i = 0; i < 100; i++) { slot.Add(i); }
+        for (int i = 0; i < size; i++) { slot.Add(i); }
 
         Clear_BTN();
 
@@ -735,7 +735,7 @@ public class TrippleChance : GamePlayManager
     {
         int size = 100;
         List<int> slot = new List<int>();
-        for (int i = 0; i < 100; i++) { slot.Add(i); }
+        for (int i = 0; i < size; i++) { slot.Add(i); }
 
         Clear_BTN();
 
