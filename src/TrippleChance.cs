@@ -1425,7 +1425,7 @@ public class TrippleChance : GamePlayManager
         // Display Changes
         DisplayBalance(balance_txt, temp_balance);
 
-        // Displat UIChanges
+        // Display UI Changes
         SetHistory(GameData.instance.drawGame.tripple_history_draw_time, GameData.instance.drawGame.tripple_history_tripples,
             GameData.instance.drawGame.tripple_history_doubles, GameData.instance.drawGame.tripple_history_singles);
 
